@@ -355,7 +355,7 @@ namespace ScheduleExporter.Forms
                                     HSSFCellStyle headerCellStyle = (HSSFCellStyle)workbook.CreateCellStyle();
                                     headerCellStyle.SetFont(headerStyle);
                                     headerCellStyle.BorderBottom = NPOI.SS.UserModel.BorderStyle.Medium;
-                                    headerCellStyle.Alignment = HorizontalAlignment.Center;
+                                    headerCellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
 
                                     ICell headerCell = headerRow.CreateCell(0);
                                     headerCell.SetCellValue(selectedScheduleName);
@@ -496,7 +496,7 @@ namespace ScheduleExporter.Forms
                                     XSSFCellStyle headerCellStyle = (XSSFCellStyle)workbook.CreateCellStyle();
                                     headerCellStyle.SetFont(headerStyle);
                                     headerCellStyle.BorderBottom = NPOI.SS.UserModel.BorderStyle.Medium;
-                                    headerCellStyle.Alignment = HorizontalAlignment.Center;
+                                    headerCellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
 
                                     ICell headerCell = headerRow.CreateCell(0);
                                     headerCell.SetCellValue(selectedScheduleName);
