@@ -16,7 +16,7 @@ namespace ScheduleExporter
         public static DataTable ExcelToDataTable(string filePath)
         {
             DataTable dt = new DataTable();
-            string fileExt = Path.GetExtension(filePath);
+            string fileExt = Path.GetExtension(filePath).ToLowerInvariant();
 
             //Excel xls
             if (fileExt.Equals(".xls"))
@@ -36,9 +36,8 @@ namespace ScheduleExporter
                 for (int j = 0; j < cellCount; j++)
                 {
                     ICell cell = headerRow.GetCell(j);
-                    // A null header cell throws here, so every header cell up to the last must be
-                    // filled.
-                    dt.Columns.Add(cell.ToString());
+                    // A missing header cell gets the DataTable's default name, such as "Column1".
+                    dt.Columns.Add(null != cell ? cell.ToString() : string.Empty);
                 }
 
                 //Content row
@@ -77,7 +76,7 @@ namespace ScheduleExporter
                 for (int j = 0; j < cellCount; j++)
                 {
                     ICell cell = headerRow.GetCell(j);
-                    dt.Columns.Add(cell.ToString());
+                    dt.Columns.Add(null != cell ? cell.ToString() : string.Empty);
                 }
 
                 //Content row
@@ -89,7 +88,7 @@ namespace ScheduleExporter
                     {
                         break;
                     }
-                    for (int j = irow.FirstCellNum; j < cellCount; j++)
+                    for (int j = System.Math.Max((short)0, irow.FirstCellNum); j < cellCount; j++)
                     {
                         if (null != irow.GetCell(j))
                             dr[j] = irow.GetCell(j).ToString();
@@ -97,7 +96,7 @@ namespace ScheduleExporter
                     dt.Rows.Add(dr);
                 }
             }
-            // An extension in other letter case matches neither branch and yields an empty table.
+            // Any other extension matches neither branch and yields an empty table.
             return dt;
         }
     }

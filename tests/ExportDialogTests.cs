@@ -88,7 +88,7 @@ namespace ScheduleExporter.Tests
         /// <summary>Chooses Family then Mark, and exports them through the save dialog.</summary>
         private string Export(string extension)
         {
-            Pick("Doors/All");
+            Pick(doors.Name);
             ListBox left = Find<ListBox>("c_lbScheduleHeaders");
             left.SetSelected(1, true);
             left.SetSelected(2, true);
@@ -199,8 +199,9 @@ namespace ScheduleExporter.Tests
         public void Export_writes_a_protected_sheet_and_leaves_the_model_as_it_was(string extension)
         {
             string[] marks = Doors().Select(e => e.LookupParameter("Mark").AsString()).ToArray();
+            doors.Name = "Doors/All [A]";
             ISheet sheet = Open(Export(extension)).GetSheetAt(0);
-            Assert.Equal("Doors_All", sheet.GetRow(0).GetCell(0).StringCellValue);
+            Assert.Equal("Doors_All [A]", sheet.GetRow(0).GetCell(0).StringCellValue);
             Assert.Equal(new[] { "Family[FAMILY]", "Mark[MARK]", "ElementGUID" }, sheet.GetRow(1).Cells.Select(c => c.StringCellValue));
             Assert.Equal(4, sheet.LastRowNum);
             Assert.Equal(marks, Enumerable.Range(2, 3).Select(i => sheet.GetRow(i).GetCell(1).StringCellValue));
@@ -229,6 +230,18 @@ namespace ScheduleExporter.Tests
             Assert.Equal(new[] { "Family[FAMILY]", "Mark[MARK]", "ElementGUID" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             Assert.Equal(Doors().Select(e => e.UniqueId), table.Rows.Cast<DataRow>().Select(r => r["ElementGUID"]));
             Assert.Equal(new[] { "D1", "D2 edited", "D3" }, table.Rows.Cast<DataRow>().Select(r => r["Mark[MARK]"]));
+
+            // Saved elsewhere: an upper-case extension, a label cell cleared, a row with no cells.
+            workbook = Open(file);
+            IRow labels = workbook.GetSheetAt(0).GetRow(1);
+            labels.RemoveCell(labels.GetCell(0));
+            workbook.GetSheetAt(0).CreateRow(5);
+            file = Path.ChangeExtension(file, extension.ToUpperInvariant());
+            using (FileStream stream = File.Create(file))
+                workbook.Write(stream);
+            table = Import.ExcelToDataTable(file);
+            Assert.Equal(new[] { "Column1", "Mark[MARK]", "ElementGUID" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            Assert.Equal(new[] { "D1", "D2 edited", "D3" }, table.Rows.Cast<DataRow>().Take(3).Select(r => r["Mark[MARK]"]));
         }
     }
 }

@@ -19,7 +19,8 @@ namespace ScheduleExporter.Btns
 
             // ShowDialog blocks until the form closes, so the command returns only after the
             // export is finished.
-            new frmScheduleExport(commandData.Application.ActiveUIDocument.Document).ShowDialog();
+            using (frmScheduleExport form = new frmScheduleExport(commandData.Application.ActiveUIDocument.Document))
+                form.ShowDialog();
             return Result.Succeeded;
         }
     }

@@ -32,7 +32,7 @@ namespace ScheduleExporter.Btns
                     List<string> revitColumnList = new List<string>();
 
                     //Excel import
-                    if (openfiledialog.FileName.Contains(".xls") | openfiledialog.FileName.Contains(".xlsx"))
+                    if (openfiledialog.FileName.ToLowerInvariant().Contains(".xls") | openfiledialog.FileName.ToLowerInvariant().Contains(".xlsx"))
                     {
                         //Excel to System.Date.DataTable
                         try
@@ -91,7 +91,14 @@ namespace ScheduleExporter.Btns
                                             if (null != param)
                                             {
                                                 if (!param.IsReadOnly)
-                                                    param.Set(drRow[0][colNum].ToString());
+                                                {
+                                                    // A text parameter takes the text as it is; any
+                                                    // other is parsed from its display text.
+                                                    if (param.StorageType == StorageType.String)
+                                                        param.Set(drRow[0][colNum].ToString());
+                                                    else
+                                                        param.SetValueString(drRow[0][colNum].ToString());
+                                                }
                                             }
                                             // colNum advances even when the parameter is missing,
                                             // so the column index stays aligned with
@@ -104,8 +111,10 @@ namespace ScheduleExporter.Btns
                                 // transaction rolls back every write in this run.
                                 trans.Commit();
                             }
-                            catch
+                            catch (Exception ex)
                             {
+                                System.Windows.Forms.MessageBox.Show("Can't write data into schedule!\n" + ex.Message);
+                                return Result.Failed;
                             }
                         }
                         finally

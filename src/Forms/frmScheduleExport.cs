@@ -12,7 +12,7 @@ using NPOI.SS.UserModel;
 
 namespace ScheduleExporter.Forms
 {
-    public partial class frmScheduleExport : Form
+    public partial class frmScheduleExport : System.Windows.Forms.Form
     {
         private Document doc = null;
         private ViewSchedule selectedSchedule = null;
@@ -306,7 +306,7 @@ namespace ScheduleExporter.Forms
 
                         if (saveFileDialog.ShowDialog() == DialogResult.OK)
                         {
-                            string extension = Path.GetExtension(saveFileDialog.FileName);
+                            string extension = Path.GetExtension(saveFileDialog.FileName).ToLowerInvariant();
                             if (extension.Equals(".xls"))
                             {
                                 try
@@ -341,7 +341,7 @@ namespace ScheduleExporter.Forms
 
                                     workbook = new HSSFWorkbook();
 
-                                    sheet = workbook.CreateSheet(selectedScheduleName);
+                                    sheet = workbook.CreateSheet(WorkbookUtil.CreateSafeSheetName(selectedScheduleName));
 
                                     // Row 0 holds the merged title, row 1 the column labels, and
                                     // data starts at row 2.
@@ -484,7 +484,7 @@ namespace ScheduleExporter.Forms
 
                                     workbook = new XSSFWorkbook();
 
-                                    sheet = workbook.CreateSheet(selectedScheduleName);
+                                    sheet = workbook.CreateSheet(WorkbookUtil.CreateSafeSheetName(selectedScheduleName));
 
                                     IRow headerRow = sheet.CreateRow(0);
                                     IRow dataHeadersRow = sheet.CreateRow(1);

@@ -85,6 +85,9 @@ namespace Autodesk.Revit.DB
         public static Category GetCategory(Document document, ElementId categoryId) => new Category(categoryId);
     }
 
+    /// <summary>The stand-in's parameters all hold text.</summary>
+    public enum StorageType { String }
+
     public class Parameter
     {
         internal readonly string name;
@@ -102,7 +105,11 @@ namespace Autodesk.Revit.DB
         }
 
         public bool IsReadOnly { get; }
+        public StorageType StorageType => StorageType.String;
         public string AsString() => value;
+
+        /// <summary>Text parameters take the display text as it is.</summary>
+        public bool SetValueString(string text) => Set(text);
 
         public bool Set(string value)
         {
