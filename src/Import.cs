@@ -63,12 +63,12 @@ namespace ScheduleExporter
             //Excel xlsx
             if (fileExt.Equals(".xlsx"))
             {
-                XSSFWorkbook hssfworkbook;
+                XSSFWorkbook xssfworkbook;
                 using (FileStream file = new FileStream(filePath, FileMode.Open, FileAccess.Read))
                 {
-                    hssfworkbook = new XSSFWorkbook(file);
+                    xssfworkbook = new XSSFWorkbook(file);
                 }
-                ISheet sheet = hssfworkbook.GetSheetAt(0);
+                ISheet sheet = xssfworkbook.GetSheetAt(0);
 
                 //Header row
                 IRow headerRow = sheet.GetRow(1);
