@@ -32,9 +32,9 @@ namespace ScheduleExporter.Btns
                     List<string> revitColumnList = new List<string>();
 
                     //Excel import
-                    if (openfiledialog.FileName.ToLowerInvariant().Contains(".xls") | openfiledialog.FileName.ToLowerInvariant().Contains(".xlsx"))
+                    if (openfiledialog.FileName.ToLowerInvariant().Contains(".xls") || openfiledialog.FileName.ToLowerInvariant().Contains(".xlsx"))
                     {
-                        //Excel to System.Date.DataTable
+                        //Excel to System.Data.DataTable
                         try
                         {
                             dataTable = Import.ExcelToDataTable(openfiledialog.FileName);
@@ -66,7 +66,7 @@ namespace ScheduleExporter.Btns
                         FilteredElementCollector collector = new FilteredElementCollector(view.Document, view.Id);
                         // Collecting with the schedule's view id limits the list to elements shown
                         // in that schedule.
-                        List<Element> scheduleElements = collector.WhereElementIsNotElementType().ToElements().ToList<Element>();
+                        List<Element> scheduleElements = collector.WhereElementIsNotElementType().ToElements().ToList();
 
                         //Write data into schedule
                         Transaction trans = new Transaction(doc, "WriteToSchedule");
@@ -120,7 +120,7 @@ namespace ScheduleExporter.Btns
                         finally
                         {
                             if (trans != null)
-                                ((IDisposable)trans).Dispose();
+                                trans.Dispose();
                         }
                     }
                 }
