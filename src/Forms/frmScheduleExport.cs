@@ -89,7 +89,6 @@ namespace ScheduleExporter.Forms
             for (int i = 0; i < fieldCount; i++)
             {
                 ScheduleField field = definition.GetField(i);
-                string s = field.GetName();
                 // A field named "Mark" with heading "Tag" gives "Mark[Tag]". Export column names
                 // must equal these labels exactly for the column filters to match.
                 fieldsOrderedList.Add(field.GetName() + "[" + field.ColumnHeading + "]");
@@ -211,7 +210,7 @@ namespace ScheduleExporter.Forms
 
                 if (0 != c_lbUserScheduleHeaders.Items.Count)
                 {
-                    List<string> UserHeader = c_lbUserScheduleHeaders.Items.Cast<string>().ToList<string>();
+                    List<string> UserHeader = c_lbUserScheduleHeaders.Items.Cast<string>().ToList();
                     DataTable dtCopy = dt.Copy();
                     // Indices come from dt and removals happen on dtCopy. Going from the last
                     // index down keeps the two aligned.
@@ -273,10 +272,10 @@ namespace ScheduleExporter.Forms
                             }
                             lines[1] = headerLine.TrimEnd('\t');
                             File.WriteAllLines(tempFolderDir + "\\" + selectedScheduleName + "_tmp.txt", lines);
-                            lineCount = lines.Count<string>();
+                            lineCount = lines.Length;
                         }
                         else
-                            lineCount = File.ReadAllLines(tempFolderDir + "\\" + selectedScheduleName + "_tmp.txt").Count<string>();
+                            lineCount = File.ReadAllLines(tempFolderDir + "\\" + selectedScheduleName + "_tmp.txt").Length;
                         trans.RollBack();
                     }
                 }
@@ -284,7 +283,7 @@ namespace ScheduleExporter.Forms
                 // More than two lines means a title line, the header line and at least one data
                 // line. If the export threw, lineCount stays 0 and the empty-schedule message is
                 // shown.
-                if (null != tempSchedule & lineCount > 2)
+                if (null != tempSchedule && lineCount > 2)
                 {
                     ScheduleDataParser parser = new ScheduleDataParser(tempFolderDir + "\\" + selectedScheduleName + "_tmp.txt");
                     // CopyToDataTable below throws InvalidOperationException if every row is
@@ -311,7 +310,7 @@ namespace ScheduleExporter.Forms
                             {
                                 try
                                 {
-                                    List<string> UserHeader = c_lbUserScheduleHeaders.Items.Cast<string>().ToList<string>();
+                                    List<string> UserHeader = c_lbUserScheduleHeaders.Items.Cast<string>().ToList();
                                     DataTable dtCopy = dt.Copy();
                                     // Adding ElementGUID keeps that column through the filter.
                                     // After reordering it is last, at index UserHeader.Count - 1,
@@ -335,7 +334,6 @@ namespace ScheduleExporter.Forms
                                     // moves to the end, giving Z,X,GUID.
                                     dtCopy.Columns[0].SetOrdinal(dtCopy.Columns.Count - 1);
 
-                                    MemoryStream memoryStream = new MemoryStream();
                                     IWorkbook workbook;
                                     ISheet sheet;
 
@@ -348,12 +346,12 @@ namespace ScheduleExporter.Forms
                                     IRow headerRow = sheet.CreateRow(0);
                                     IRow dataHeadersRow = sheet.CreateRow(1);
 
-                                    HSSFFont headerStyle = (HSSFFont)workbook.CreateFont();
-                                    headerStyle.Boldweight = (short)FontBoldWeight.Bold;
-                                    headerStyle.FontHeightInPoints = (short)18;
+                                    HSSFFont headerFont = (HSSFFont)workbook.CreateFont();
+                                    headerFont.Boldweight = (short)FontBoldWeight.Bold;
+                                    headerFont.FontHeightInPoints = 18;
 
                                     HSSFCellStyle headerCellStyle = (HSSFCellStyle)workbook.CreateCellStyle();
-                                    headerCellStyle.SetFont(headerStyle);
+                                    headerCellStyle.SetFont(headerFont);
                                     headerCellStyle.BorderBottom = NPOI.SS.UserModel.BorderStyle.Medium;
                                     headerCellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
 
@@ -361,7 +359,7 @@ namespace ScheduleExporter.Forms
                                     headerCell.SetCellValue(selectedScheduleName);
                                     headerCell.CellStyle = headerCellStyle;
 
-                                    HSSFCellStyle dataHeaderSytle = (HSSFCellStyle)workbook.CreateCellStyle();
+                                    HSSFCellStyle dataHeaderStyle = (HSSFCellStyle)workbook.CreateCellStyle();
 
                                     List<string> exportHeaders = new List<string>();
 
@@ -370,7 +368,7 @@ namespace ScheduleExporter.Forms
                                     {
                                         ICell dataHeaderCell = dataHeadersRow.CreateCell(columnNum);
                                         dataHeaderCell.SetCellValue(column.ColumnName);
-                                        dataHeaderCell.CellStyle = dataHeaderSytle;
+                                        dataHeaderCell.CellStyle = dataHeaderStyle;
 
                                         // Only the header rows exist yet, so widths fit the label
                                         // text, not the data.
@@ -399,11 +397,11 @@ namespace ScheduleExporter.Forms
                                     // title and label rows stay locked.
                                     HSSFCellStyle lockedCellStyle = (HSSFCellStyle)workbook.CreateCellStyle();
 
-                                    //////Create locked and unlocked columns
-                                    FilteredElementCollector collector = (new FilteredElementCollector(selectedSchedule.Document, selectedSchedule.Id)).WhereElementIsNotElementType();
+                                    //Create locked and unlocked columns
+                                    FilteredElementCollector collector = new FilteredElementCollector(selectedSchedule.Document, selectedSchedule.Id).WhereElementIsNotElementType();
                                     // Elements shown in the schedule view. With none, ids[0]
                                     // throws and the catch shows the error message.
-                                    List<ElementId> ids = collector.ToElementIds().ToList<ElementId>();
+                                    List<ElementId> ids = collector.ToElementIds().ToList();
                                     List<bool> isHeaderReadOnly = new List<bool>();
 
                                     // Only the first element decides whether each column is
@@ -411,8 +409,7 @@ namespace ScheduleExporter.Forms
                                     Element tempElement = doc.GetElement(ids[0]);
                                     foreach (string header in exportHeaders)
                                     {
-                                        string paramName = header;
-                                        Autodesk.Revit.DB.Parameter param = tempElement.LookupParameter(paramName);
+                                        Autodesk.Revit.DB.Parameter param = tempElement.LookupParameter(header);
                                         // A name with no matching parameter counts as read-only,
                                         // ElementGUID included, so its cells stay locked.
                                         if (null != param)
@@ -439,7 +436,7 @@ namespace ScheduleExporter.Forms
                                         }
                                         rowNum++;
                                     }
-                                    //////Guid is needed for update process
+                                    //Guid is needed for update process
                                     sheet.SetColumnHidden(UserHeader.Count - 1, true);
 
                                     using (FileStream stream = new FileStream(saveFileDialog.FileName, FileMode.Create, FileAccess.Write))
@@ -462,7 +459,7 @@ namespace ScheduleExporter.Forms
                                 {
                                     // Same steps as the .xls branch. Only the workbook type and
                                     // the protection options differ.
-                                    List<string> UserHeader = c_lbUserScheduleHeaders.Items.Cast<string>().ToList<string>();
+                                    List<string> UserHeader = c_lbUserScheduleHeaders.Items.Cast<string>().ToList();
                                     DataTable dtCopy = dt.Copy();
                                     UserHeader.Add("ElementGUID");
                                     for (int i = dt.Columns.Count - 1; i >= 0; i--)
@@ -478,7 +475,6 @@ namespace ScheduleExporter.Forms
                                         dtCopy.Columns[c_lbUserScheduleHeaders.Items[i].ToString()].SetOrdinal(i + 1);
                                     dtCopy.Columns[0].SetOrdinal(dtCopy.Columns.Count - 1);
 
-                                    MemoryStream memoryStream = new MemoryStream();
                                     IWorkbook workbook;
                                     ISheet sheet;
 
@@ -489,12 +485,12 @@ namespace ScheduleExporter.Forms
                                     IRow headerRow = sheet.CreateRow(0);
                                     IRow dataHeadersRow = sheet.CreateRow(1);
 
-                                    XSSFFont headerStyle = (XSSFFont)workbook.CreateFont();
-                                    headerStyle.Boldweight = (short)FontBoldWeight.Bold;
-                                    headerStyle.FontHeightInPoints = (short)18;
+                                    XSSFFont headerFont = (XSSFFont)workbook.CreateFont();
+                                    headerFont.Boldweight = (short)FontBoldWeight.Bold;
+                                    headerFont.FontHeightInPoints = 18;
 
                                     XSSFCellStyle headerCellStyle = (XSSFCellStyle)workbook.CreateCellStyle();
-                                    headerCellStyle.SetFont(headerStyle);
+                                    headerCellStyle.SetFont(headerFont);
                                     headerCellStyle.BorderBottom = NPOI.SS.UserModel.BorderStyle.Medium;
                                     headerCellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
 
@@ -502,7 +498,7 @@ namespace ScheduleExporter.Forms
                                     headerCell.SetCellValue(selectedScheduleName);
                                     headerCell.CellStyle = headerCellStyle;
 
-                                    XSSFCellStyle dataHeaderSytle = (XSSFCellStyle)workbook.CreateCellStyle();
+                                    XSSFCellStyle dataHeaderStyle = (XSSFCellStyle)workbook.CreateCellStyle();
 
                                     List<string> exportHeaders = new List<string>();
 
@@ -511,7 +507,7 @@ namespace ScheduleExporter.Forms
                                     {
                                         ICell dataHeaderCell = dataHeadersRow.CreateCell(columnNum);
                                         dataHeaderCell.SetCellValue(column.ColumnName);
-                                        dataHeaderCell.CellStyle = dataHeaderSytle;
+                                        dataHeaderCell.CellStyle = dataHeaderStyle;
 
                                         sheet.AutoSizeColumn(columnNum);
 
@@ -535,16 +531,15 @@ namespace ScheduleExporter.Forms
 
                                     XSSFCellStyle lockedCellStyle = (XSSFCellStyle)workbook.CreateCellStyle();
 
-                                    FilteredElementCollector collector = (new FilteredElementCollector(selectedSchedule.Document, selectedSchedule.Id)).WhereElementIsNotElementType();
-                                    List<ElementId> ids = collector.ToElementIds().ToList<ElementId>();
+                                    FilteredElementCollector collector = new FilteredElementCollector(selectedSchedule.Document, selectedSchedule.Id).WhereElementIsNotElementType();
+                                    List<ElementId> ids = collector.ToElementIds().ToList();
                                     List<bool> isHeaderReadOnly = new List<bool>();
 
                                     //Create locked and unlocked columns
                                     Element tempElement = doc.GetElement(ids[0]);
                                     foreach (string header in exportHeaders)
                                     {
-                                        string paramName = header;
-                                        Autodesk.Revit.DB.Parameter param = tempElement.LookupParameter(paramName);
+                                        Autodesk.Revit.DB.Parameter param = tempElement.LookupParameter(header);
                                         if (null != param)
                                             isHeaderReadOnly.Add(param.IsReadOnly);
                                         else
